@@ -52,6 +52,10 @@ namespace UnityEngine {
 			return this.instanceID;
 		}
 
+		public override string ToString() {
+			return this.name + " (" + this.GetType().FullName + ")";
+		}
+
 		public static void DontDestroyOnLoad(Object obj) {
 			keptOnLoad.Add(obj is Component component ? component.gameObject : (GameObject)obj);
 		}
