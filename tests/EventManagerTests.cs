@@ -1,0 +1,21 @@
+using UnityEngine;
+using UnityEngine.Events;
+using Xunit;
+
+public class EventManagerTests : SceneTest {
+
+	[Fact]
+	public void ListenersAreCalledByNameUntilTheyStopListening() {
+		Active(Make("EventManager", null, typeof(EventManager)));
+		int calls = 0;
+		UnityAction listener = () => calls++;
+
+		EventManager.StartListening("onDoorOpened", listener);
+		EventManager.TriggerEvent("onDoorOpened");
+		EventManager.TriggerEvent("onDoorClosed");
+		EventManager.StopListening("onDoorOpened", listener);
+		EventManager.TriggerEvent("onDoorOpened");
+
+		Assert.Equal(1, calls);
+	}
+}
