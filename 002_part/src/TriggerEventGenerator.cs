@@ -31,6 +31,7 @@ public class TriggerEventGenerator : MonoBehaviour {
 	{
 		if (this.stayTriggerEventName != null)
 		{
+			EventManager.TriggerEvent(stayTriggerEventName);
 		}
 	}
 	void OnTriggerExit(Collider otherCollider)
