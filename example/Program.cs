@@ -110,7 +110,7 @@ public static class Program {
 		numeric.SelectionCallback = (index, direction) => Console.WriteLine("Changed " + index + " by " + direction);
 		numeric.Load("Settings", "Set each", entries);
 		numeric.OnScrollbarChange(1);
-		numeric.OnSelectClick(3, 1);
+		numericMenu.transform.Find("SelectionPanel_2/InputPanel/ButtonUp").GetComponent<Button>().onClick.Invoke();
 
 		Rigidbody body = player.GetComponent<Rigidbody>();
 		for (int frame = 0; frame < 120; frame++) {

@@ -143,6 +143,9 @@ public class GenericNumericInputListUI : MonoBehaviour {
 			// One click moves one entry: with 8 entries scrollRatio is 1/(8-5) = 1/3, so three
 			// clicks cover the full 0 to 1 range.
 			this.uiSelectionScrollbar.value += (this.scrollRatio * direction);
+			// The first entry shown is the scrollbar's position over the Count - 5 hidden entries.
+			this.startDataIndex = (int)Math.Round(this.uiSelectionScrollbar.value * (this.selectionDataList.Count - 5));
+			this.refreshSelectionList();
 		}
 		Debug.Log ("OnScrollbarChange [" + this.uiSelectionScrollbar.value + "]");
 
@@ -232,11 +235,17 @@ public class GenericNumericInputListUI : MonoBehaviour {
 	// Update each individual panel in the list
 	private void updateSelection(int index, SelectionData selectionData)
 	{
-		// Only the name is written here; the up/down buttons are looked up but not wired.
+		// The up/down buttons call back with the key of the entry shown, replacing the listeners of
+		// an earlier Load or scroll.
 		Text nameText 			= this.uiSelectionPanels[index].transform.Find("InputPanel/InputField/Text").GetComponent<Text>();
 		Button buttonUp 		= this.uiSelectionPanels[index].transform.Find("InputPanel/ButtonUp").GetComponent<Button>();
 		Button buttonDown 		= this.uiSelectionPanels[index].transform.Find("InputPanel/ButtonDown").GetComponent<Button>();
 
 		nameText.text = selectionData.Name;
+		int dataIndex = this.startDataIndex + (index - 1);
+		buttonUp.onClick.RemoveAllListeners();
+		buttonUp.onClick.AddListener(() => this.OnSelectClick(dataIndex, 1));
+		buttonDown.onClick.RemoveAllListeners();
+		buttonDown.onClick.AddListener(() => this.OnSelectClick(dataIndex, -1));
 	}
 }

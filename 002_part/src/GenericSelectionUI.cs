@@ -142,6 +142,9 @@ public class GenericSelectionUI : MonoBehaviour {
 			// One click moves one entry: with 7 entries scrollRatio is 1/(7-5) = 0.5, so two
 			// clicks go from top to bottom.
 			this.uiSelectionScrollbar.value += (this.scrollRatio * direction);
+			// The first entry shown is the scrollbar's position over the Count - 5 hidden entries.
+			this.startDataIndex = (int)Math.Round(this.uiSelectionScrollbar.value * (this.selectionDataList.Count - 5));
+			this.refreshSelectionList();
 		}
 		Debug.Log ("OnScrollbarChange [" + this.uiSelectionScrollbar.value + "]");
 
