@@ -18,4 +18,10 @@ public class EventManagerTests : SceneTest {
 
 		Assert.Equal(1, calls);
 	}
+
+	[Fact]
+	public void ASceneWithoutEventManagerLogsAnError() {
+		string log = Log(() => Record.Exception(() => EventManager.TriggerEvent("onJump")));
+		Assert.Contains("There needs to be one active EventManger script", log);
+	}
 }

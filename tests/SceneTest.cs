@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -24,9 +25,10 @@ public abstract class SceneTest {
 	// see the fields
 	protected static GameObject Make(string name, GameObject parent, params Type[] components) {
 		GameObject go = new GameObject(name);
-		go.SetActive(false);
 		if (parent != null) {
 			go.transform.parent = parent.transform;
+		} else {
+			go.SetActive(false);
 		}
 		foreach (Type component in components) {
 			go.AddComponent(component);
@@ -37,6 +39,37 @@ public abstract class SceneTest {
 	protected static GameObject Active(GameObject go) {
 		go.SetActive(true);
 		return go;
+	}
+
+	// The event manager and a player as the scene holds them, started
+	protected static GameObject Player() {
+		Active(Make("EventManager", null, typeof(EventManager)));
+		GameObject player = Make("PlayerController", null, typeof(Rigidbody), typeof(Collider), typeof(Animator),
+			typeof(PlayerMovement), typeof(PlayerAnimations), typeof(PlayerMouseLook));
+		player.tag = "Player";
+		GameObject sphere = Make("CameraSphere", player, typeof(PlayerMouseLook), typeof(MouseZoom));
+		GameObject camera = Make("Main Camera", sphere, typeof(Camera), typeof(Collider), typeof(UnderwaterCameraEffect));
+		Send("Start", Active(player), sphere, camera);
+		return player;
+	}
+
+	protected static void Send(string message, params GameObject[] objects) {
+		foreach (GameObject go in objects) {
+			go.SendMessage(message);
+		}
+	}
+
+	// What the scripts log while action runs
+	protected static string Log(Action action) {
+		StringWriter log = new StringWriter();
+		TextWriter console = Console.Out;
+		Console.SetOut(log);
+		try {
+			action();
+		} finally {
+			Console.SetOut(console);
+		}
+		return log.ToString();
 	}
 
 	protected static void Set(object component, string field, object value) {
