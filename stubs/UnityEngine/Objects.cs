@@ -63,8 +63,9 @@ namespace UnityEngine {
 		// The first such component on an active object, in the order the objects were made
 		public static Object FindObjectOfType(Type type) {
 			foreach (GameObject go in GameObject.all) {
-				if (go.activeInHierarchy && go.GetComponent(type) != null) {
-					return go.GetComponent(type);
+				Component found = go.activeInHierarchy ? go.GetComponent(type) : null;
+				if (found != null) {
+					return found;
 				}
 			}
 			return null;
