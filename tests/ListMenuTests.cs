@@ -95,6 +95,14 @@ public class ListMenuTests : SceneTest {
 		Assert.Equal("Entry 3, Entry 4, Entry 5, Entry 6, Entry 7", Shown(menu, "NameText"));
 		ui.OnScrollbarChange(-1);
 		Assert.Equal("Entry 2, Entry 3, Entry 4, Entry 5, Entry 6", Shown(menu, "NameText"));
+
+		// A list loaded after a scroll starts at its top, with the scrollbar at the top too
+		ui.Load("Characters", "Pick one", Entries(8));
+		Assert.Equal("Entry 0, Entry 1, Entry 2, Entry 3, Entry 4", Shown(menu, "NameText"));
+		ui.OnScrollbarChange(1);
+		Assert.Equal("Entry 1, Entry 2, Entry 3, Entry 4, Entry 5", Shown(menu, "NameText"));
+		ui.Load("Characters", "Pick one", Entries(3));
+		Assert.Equal("Entry 0, Entry 1, Entry 2", Shown(menu, "NameText"));
 	}
 
 	[Fact]
@@ -111,5 +119,7 @@ public class ListMenuTests : SceneTest {
 		menu.transform.Find("SelectionPanel_5/InputPanel/ButtonDown").GetComponent<Button>().onClick.Invoke();
 
 		Assert.Equal(new[] { "2 by 1", "5 by -1" }, calls);
+		ui.Load("Settings", "Set each", Entries(3));
+		Assert.Equal("Entry 0, Entry 1, Entry 2", Shown(menu, "InputPanel/InputField/Text"));
 	}
 }

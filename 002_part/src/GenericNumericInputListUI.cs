@@ -194,6 +194,9 @@ public class GenericNumericInputListUI : MonoBehaviour {
 			this.scrollRatio = (1F / (this.selectionDataList.Count - 5));
 			this.activateScrollbar(true);
 		}
+		// A new list starts at its top
+		this.startDataIndex = 0;
+		this.uiSelectionScrollbar.value = 0F;
 		this.refreshSelectionList();
 	}
 

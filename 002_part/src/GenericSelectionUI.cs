@@ -192,6 +192,9 @@ public class GenericSelectionUI : MonoBehaviour {
 			this.scrollRatio = (1F / (this.selectionDataList.Count - 5));
 			this.activateScrollbar(true);
 		}
+		// A new list starts at its top
+		this.startDataIndex = 0;
+		this.uiSelectionScrollbar.value = 0F;
 		this.refreshSelectionList();
 	}
 
