@@ -84,20 +84,26 @@ public class WorldTests : SceneTest {
 
 	[Fact]
 	public void MeshCombinerJoinsTheChildMeshesInWorldSpace() {
-		GameObject meshes = Make("Meshes", null, typeof(MeshCombiner));
-		meshes.transform.position = new Vector3(1, 0, 0);
-		for (int i = 0; i < 2; i++) {
-			GameObject part = Make("Part " + i, meshes, typeof(MeshFilter));
-			part.transform.localPosition = new Vector3(5 * i, 0, 0);
-			part.GetComponent<MeshFilter>().sharedMesh = new Mesh {
-				vertices = new[] { new Vector3(0, 0, 0), new Vector3(1, 0, 0), new Vector3(0, 1, 0) }, triangles = new[] { 0, 1, 2 } };
-		}
-		Active(meshes).SendMessage("Start");
+		Mesh triangle = new Mesh { vertices = new[] { new Vector3(0, 0, 0), new Vector3(1, 0, 0), new Vector3(0, 1, 0) }, triangles = new[] { 0, 1, 2 } };
+		// Without and with a mesh of the combiner's own, which is left out
+		foreach (Type[] components in new[] { new[] { typeof(MeshCombiner) }, new[] { typeof(MeshFilter), typeof(MeshCombiner) } }) {
+			GameObject meshes = Make("Meshes", null, components);
+			meshes.transform.position = new Vector3(1, 0, 0);
+			if (meshes.GetComponent<MeshFilter>() != null) {
+				meshes.GetComponent<MeshFilter>().sharedMesh = triangle;
+			}
+			for (int i = 0; i < 2; i++) {
+				GameObject part = Make("Part " + i, meshes, typeof(MeshFilter));
+				part.transform.localPosition = new Vector3(5 * i, 0, 0);
+				part.GetComponent<MeshFilter>().sharedMesh = triangle;
+			}
+			Active(meshes).SendMessage("Start");
 
-		Mesh combined = meshes.GetComponent<MeshFilter>().mesh;
-		Assert.Equal(new[] { new Vector3(1, 0, 0), new Vector3(2, 0, 0), new Vector3(1, 1, 0),
-			new Vector3(6, 0, 0), new Vector3(7, 0, 0), new Vector3(6, 1, 0) }, combined.vertices);
-		Assert.Equal(new[] { 0, 1, 2, 3, 4, 5 }, combined.triangles);
+			Mesh combined = meshes.GetComponent<MeshFilter>().mesh;
+			Assert.Equal(new[] { new Vector3(1, 0, 0), new Vector3(2, 0, 0), new Vector3(1, 1, 0),
+				new Vector3(6, 0, 0), new Vector3(7, 0, 0), new Vector3(6, 1, 0) }, combined.vertices);
+			Assert.Equal(new[] { 0, 1, 2, 3, 4, 5 }, combined.triangles);
+		}
 	}
 
 	[Fact]

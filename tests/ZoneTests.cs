@@ -100,6 +100,7 @@ public class ZoneTests : SceneTest {
 		near.transform.position = new Vector3(2, 0, 0);
 		GameObject far = Active(Make("Far", null, typeof(Rigidbody), typeof(Collider)));
 		far.transform.position = new Vector3(6, 0, 0);
+		Active(Make("Ground", null, typeof(Collider))).transform.position = new Vector3(0, -1, 0);
 
 		planet.SendMessage("FixedUpdate");
 		Assert.Equal(new Vector3(-10, 0, 0), near.GetComponent<Rigidbody>().velocity);

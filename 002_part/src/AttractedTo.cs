@@ -19,10 +19,10 @@ public class AttractedTo : MonoBehaviour {
 	void FixedUpdate () {
 		// Applies this force to all rigidbodies within the determined radius
 		Rigidbody rb = GetComponent<Rigidbody>();    // Get this rigidbody
-		// Every collider in the sphere is expected to carry a Rigidbody.
 		foreach (Collider c in Physics.OverlapSphere(transform.position, pullRadius)) {
 			GameObject otherObject = c.gameObject;
-			if (otherObject != attractedTo) {
+			// Colliders without a Rigidbody, such as the ground, are not pulled
+			if (otherObject != attractedTo && otherObject.GetComponent<Rigidbody>() != null) {
 				Vector3 direction = attractedTo.transform.position - otherObject.transform.position;
 				Rigidbody rbToAttract = otherObject.GetComponent<Rigidbody>();    // Get other rigidbody
 				// The direction is not normalized, so the force falls off as 1/distance. With

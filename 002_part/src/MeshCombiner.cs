@@ -6,11 +6,11 @@ public class MeshCombiner : MonoBehaviour {
 	void Start () {
 		Debug.Log("Mesh Combiner script fired.");
 		
-		// This includes a MeshFilter on this object itself.
+		// A MeshFilter on this object itself is left out; it receives the combined mesh.
 		MeshFilter[] filters = GetComponentsInChildren<MeshFilter>();
 		CombineInstance[] combine = new CombineInstance[filters.Length];
 		for (int i=0; i<filters.Length; i++) {
-			if (filters[i].gameObject.GetInstanceID() != GetInstanceID()) {
+			if (filters[i].gameObject.GetInstanceID() != gameObject.GetInstanceID()) {
 				combine[i].mesh = filters[i].sharedMesh;
 				// World matrices place the combined mesh in world space. A 16-bit index mesh holds
 				// at most 65535 vertices.
