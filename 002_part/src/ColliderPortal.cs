@@ -25,9 +25,8 @@ public class ColliderPortal : MonoBehaviour {
 			Vector3 position = other.transform.position;
 			
 			if(displacementAxis == DisplacementAxis.xAxis) {
-				// The side is decided from local positions, but the move is applied to the world
-				// position.
-				if(other.transform.localPosition.x > transform.localPosition.x) {
+				// The side is decided from world positions, where the move is applied.
+				if(other.transform.position.x > transform.position.x) {
 					// For example, with the portal at 0, an object at 1 and amount 3, the object
 					// ends at -2.
 					position.x = position.x - displacementAmount;
@@ -35,13 +34,13 @@ public class ColliderPortal : MonoBehaviour {
 					position.x = position.x + displacementAmount;
 				}
 			} else if (displacementAxis == DisplacementAxis.yAxis) {
-				if(other.transform.localPosition.y > transform.localPosition.y) {
+				if(other.transform.position.y > transform.position.y) {
 					position.y = position.y - displacementAmount;
 				} else {
 					position.y = position.y + displacementAmount;
 				}
 			} else if (displacementAxis == DisplacementAxis.zAxis) {
-				if(other.transform.localPosition.z > transform.localPosition.z) {
+				if(other.transform.position.z > transform.position.z) {
 					position.z = position.z - displacementAmount;
 				} else {
 					position.z = position.z + displacementAmount;

@@ -17,9 +17,8 @@ public class TriggerEventGenerator : MonoBehaviour {
 	void OnTriggerEnter(Collider otherCollider)
 	{
 
-		// The name is compared only with null, so an empty serialized string still passes and
-		// fires an event with an empty name.
-		if (this.enterTriggerEventName != null)
+		// An unset serialized name is empty, and raises no event.
+		if (!string.IsNullOrEmpty(this.enterTriggerEventName))
 		{
 			Debug.Log("OnTriggerEnter: " + otherCollider.name);
 			EventManager.TriggerEvent(enterTriggerEventName);
@@ -29,14 +28,14 @@ public class TriggerEventGenerator : MonoBehaviour {
 
 	void OnTriggerStay(Collider otherCollider)
 	{
-		if (this.stayTriggerEventName != null)
+		if (!string.IsNullOrEmpty(this.stayTriggerEventName))
 		{
 			EventManager.TriggerEvent(stayTriggerEventName);
 		}
 	}
 	void OnTriggerExit(Collider otherCollider)
 	{
-		if (this.exitTriggerEventName != null)
+		if (!string.IsNullOrEmpty(this.exitTriggerEventName))
 		{
 			Debug.Log("onTriggerExit: " + otherCollider.name);
 			EventManager.TriggerEvent(exitTriggerEventName);
