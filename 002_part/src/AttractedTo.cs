@@ -21,10 +21,10 @@ public class AttractedTo : MonoBehaviour {
 		Rigidbody rb = GetComponent<Rigidbody>();    // Get this rigidbody
 		foreach (Collider c in Physics.OverlapSphere(transform.position, pullRadius)) {
 			GameObject otherObject = c.gameObject;
+			Rigidbody rbToAttract = otherObject.GetComponent<Rigidbody>();    // Get other rigidbody
 			// Colliders without a Rigidbody, such as the ground, are not pulled
-			if (otherObject != attractedTo && otherObject.GetComponent<Rigidbody>() != null) {
+			if (otherObject != attractedTo && rbToAttract != null) {
 				Vector3 direction = attractedTo.transform.position - otherObject.transform.position;
-				Rigidbody rbToAttract = otherObject.GetComponent<Rigidbody>();    // Get other rigidbody
 				// The direction is not normalized, so the force falls off as 1/distance. With
 				// G=1000 and masses 1 and 1, distance 2 gives 250 * 2 = 500.
 				strengthOfAttraction = gravConstant * rb.mass * rbToAttract.mass / Mathf.Pow(direction.magnitude, 2);
