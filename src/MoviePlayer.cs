@@ -10,29 +10,23 @@ public class MoviePlayer : MonoBehaviour {
         var www = new WWW(url);
         var movieTexture = www.movie;
         while (!movieTexture.isReadyToPlay) {
-            Debug.Log(("movieTexture.isReadyToPlay is " + movieTexture.isReadyToPlay) + ".");
+            Debug.Log("movieTexture.isReadyToPlay is " + movieTexture.isReadyToPlay + ".");
             yield return null;
         }
         var gt = GetComponent<GUITexture>();
         gt.texture = movieTexture;
         // A zero scale makes the GUITexture size come only from pixelInset, so the movie shows at
         // its native pixel size.
-        transform.localScale = new Vector3(0, 0, 0);
+        transform.localScale = Vector3.zero;
         transform.position = new Vector3(0.5f, 0.5f, 0);
         var pixelInset = gt.pixelInset;
-        // Rect is a struct, so each edit is made on a copy and assigned back. A 640-wide movie
+        // Rect is a struct, so the edits are made on a copy and assigned back. A 640-wide movie
         // gives xMin -320 and xMax 320, centred on the screen middle.
         pixelInset.xMin = -movieTexture.width / 2;
+        pixelInset.xMax = movieTexture.width / 2;
+        pixelInset.yMin = -movieTexture.height / 2;
+        pixelInset.yMax = movieTexture.height / 2;
         gt.pixelInset = pixelInset;
-        var pixelInset2 = gt.pixelInset;
-        pixelInset2.xMax = movieTexture.width / 2;
-        gt.pixelInset = pixelInset2;
-        var pixelInset3 = gt.pixelInset;
-        pixelInset3.yMin = -movieTexture.height / 2;
-        gt.pixelInset = pixelInset3;
-        var pixelInset4 = gt.pixelInset;
-        pixelInset4.yMax = movieTexture.height / 2;
-        gt.pixelInset = pixelInset4;
         var aud = GetComponent<AudioSource>();
         aud.clip = movieTexture.audioClip;
         movieTexture.Play();
