@@ -28,7 +28,7 @@ public class AttractedTo : MonoBehaviour {
 				// The direction is not normalized, so the force falls off as 1/distance. With
 				// G=1000 and masses 1 and 1, distance 2 gives 250 * 2 = 500.
 				strengthOfAttraction = gravConstant * rb.mass * rbToAttract.mass / Mathf.Pow(direction.magnitude, 2);
-				otherObject.GetComponent<Rigidbody>().AddForce(strengthOfAttraction * direction);
+				rbToAttract.AddForce(strengthOfAttraction * direction);
 			}
 		}
 	}

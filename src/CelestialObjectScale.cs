@@ -16,7 +16,7 @@ public class CelestialObjectScale : MonoBehaviour {
 	// Find the angle between the two objects
 	private void getAngle() {
 		Vector3 thisPosition = transform.localPosition;
-		Vector3 earthPosition = transform.parent.transform.position;
+		Vector3 earthPosition = transform.parent.position;
 		Vector3 earthWorldXvector = new Vector3(0, earthPosition.y, earthPosition.z);
 		
 		Vector3 movingObject = earthPosition - thisPosition;

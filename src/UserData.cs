@@ -14,7 +14,7 @@ public class UserData : MonoBehaviour {
 	void Start () {
 		// Keeps this object across scene loads and gives it a fixed name so later scenes can look
 		// it up by name.
-		DontDestroyOnLoad(this.transform.gameObject);
+		DontDestroyOnLoad(this.gameObject);
 		this.name = "GlobalUserData";
 	}
 	
