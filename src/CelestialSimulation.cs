@@ -161,7 +161,7 @@ public class CelestialSimulation : MonoBehaviour {
 		
 		// The skybox and lights change only when the period changes, with a new random pick each
 		// time.
-		if(currentTimeType == null || currentTimeType.Length == 0f || currentTimeType != newTimeType) {
+		if(currentTimeType == null || currentTimeType.Length == 0 || currentTimeType != newTimeType) {
 			currentTimeType = newTimeType;
 			
 			RenderSettings.skybox = newSkybox;

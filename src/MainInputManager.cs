@@ -43,9 +43,9 @@ public class MainInputManager : MonoBehaviour {
 	}
 	
 	public void MessageInputOnValueChange() {
-		// An empty array makes TrimStart remove leading whitespace, so a message of spaces alone
-		// becomes empty and is not sent.
-		messageInput.text = messageInput.text.TrimStart( new char[0] );
+		// TrimStart removes leading whitespace, so a message of spaces alone becomes empty and is
+		// not sent.
+		messageInput.text = messageInput.text.TrimStart();
 	}
 	
 	public void MessageInputOnEndEdit() {
